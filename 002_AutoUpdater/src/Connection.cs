@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+namespace AutoUpdater
+{
+    public abstract class Connection
+    {
+    }
+}

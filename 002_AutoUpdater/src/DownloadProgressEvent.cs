@@ -1,0 +1,9 @@
+using UnityEngine.Events;
+
+namespace AutoUpdater
+{
+	[System.Serializable]
+	public class DownloadProgressEvent : UnityEvent<int>
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AutoUpdater
+{
+    public class NetworkChecker
+    {
+    }
+}
