@@ -9,7 +9,7 @@ namespace AutoUpdater
         /// Runs on the client when the client authenticates to the server.
         /// </summary>
         /// <returns>The username and the password if set</returns>
-        public abstract Task<(string, string)> OnClientAuthenticate();
+        public abstract Task<(string username, string password)> OnClientAuthenticate();
         
         /// <summary>
         /// Called when the server authenticates the client regarding if the wanted game should be served.

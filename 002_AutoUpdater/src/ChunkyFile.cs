@@ -66,7 +66,7 @@ namespace AutoUpdater
         /// <returns>true, if the write was successful, otherwise false.</returns>
         public static async Task<bool> WriteChunk(string filepath, byte[] data, int byteOffset)
         {
-            Logger.Assert(File.Exists(filepath), Messages.InvalidArgument(nameof(filepath), Messages.FileNotFound(nameof(filepath))));
+            Logger.Assert(File.Exists(filepath), Messages.InvalidArgument(nameof(filepath), Messages.FileNotFound(filepath)));
             Logger.Assert(data != null, Messages.InvalidArgument(nameof(data), Messages.NullReference(nameof(data))));
             Logger.Assert(byteOffset >= 0, Messages.InvalidArgument(nameof(byteOffset), Messages.IndexOutOfRange(nameof(byteOffset), byteOffset)));
 

@@ -18,7 +18,7 @@ namespace AutoUpdater
             if (floatUnit == 0)
                 return value;
 
-            return value / floatUnit;
+            return value / System.MathF.Pow(1024, floatUnit - 1);
         }
         
         public static float ToUnit(this uint value, Unit unit)
@@ -29,7 +29,7 @@ namespace AutoUpdater
                 return value;
             
             var temp = (uint) uintUnit;
-            return value / temp;
+            return value / System.MathF.Pow(1024, temp - 1);
         }
 
         public static float ToUnit(this float value, Unit unit)
@@ -39,7 +39,7 @@ namespace AutoUpdater
             if (floatUnit == 0)
                 return value;
             
-            return value / floatUnit;
+            return value / System.MathF.Pow(1024, floatUnit - 1);
         }
         
         public static float ToUnit(this long value, Unit unit)
@@ -49,7 +49,7 @@ namespace AutoUpdater
             if (longUnit == 0)
                 return value;
 
-            return value / longUnit;
+            return value / System.MathF.Pow(1024, longUnit - 1);
         }
     }
 }

@@ -35,6 +35,7 @@ namespace AutoUpdater
         /// <param name="line">The line of the caller.</param>
         public static void Assert(bool condition, string message = "", [CallerFilePath] string file = "", [CallerLineNumber] int line = 0)
         {
+            Debug.Assert(condition, message);
         }
     }
 }

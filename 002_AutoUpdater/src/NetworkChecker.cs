@@ -4,5 +4,9 @@ namespace AutoUpdater
 {
     public class NetworkChecker
     {
+        public static bool IsInternetAvailable()
+        {
+            return Application.internetReachability != NetworkReachability.NotReachable;
+        }
     }
 }
