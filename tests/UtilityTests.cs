@@ -30,12 +30,26 @@ namespace AutoUpdater.Tests
 
             for (int index = 2; index >= 0; index--)
             {
-                (byte[] data, int offset) = ChunkyFile.ReadChunk(source, index, 1000).Result;
+                (byte[] data, long offset) = ChunkyFile.ReadChunk(source, index, 1000).Result;
                 Assert.Equal(index * 1000, offset);
                 Assert.True(ChunkyFile.WriteChunk(copy, data, offset).Result);
             }
 
             Assert.Equal(content, File.ReadAllBytes(copy));
+
+            // A file past 2 GB (sparse, so it takes no room): its last chunk starts at 2^31.
+            string large = Path.Combine(root, "large.bin");
+            using (FileStream stream = File.Create(large))
+            {
+                stream.Position = 2147483648L;
+                stream.Write(content, 0, 10);
+            }
+
+            (byte[] tail, long tailOffset) = ChunkyFile.ReadChunk(large, 2048, 1048576).Result;
+            Assert.Equal(2147483648L, tailOffset);
+            Assert.Equal(content.Take(10), tail);
+            Assert.True(ChunkyFile.WriteChunk(copy, tail, tailOffset).Result);
+            Assert.Equal(2147483658L, new FileInfo(copy).Length);
         }
 
         [Fact]

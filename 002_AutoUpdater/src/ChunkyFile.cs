@@ -14,7 +14,7 @@ namespace AutoUpdater
         /// <param name="index">The index of the chunk.</param>
         /// <param name="chunkSize">The size of each chunk.</param>
         /// <returns>A tuple with the first element containing the data and the second element containing the data offset in bytes.</returns>
-        public static async Task<(byte[], int)> ReadChunk(string filepath, int index, int chunkSize)
+        public static async Task<(byte[], long)> ReadChunk(string filepath, int index, int chunkSize)
         {
             if (!File.Exists(filepath))
             {
@@ -39,7 +39,7 @@ namespace AutoUpdater
             int remainder = (int) (filesize % chunkSize);
             long totalNumChunks = (filesize - remainder) / chunkSize + 1;
             bool isLastChunk = index == totalNumChunks - 1;
-            int offset = index * chunkSize;
+            long offset = (long) index * chunkSize;
             
             using (var streamer = File.OpenRead(filepath))
             {
@@ -64,7 +64,7 @@ namespace AutoUpdater
         /// <param name="data">The data that will be written into the file.</param>
         /// <param name="byteOffset">The number of bytes to offset when writing.</param>
         /// <returns>true, if the write was successful, otherwise false.</returns>
-        public static async Task<bool> WriteChunk(string filepath, byte[] data, int byteOffset)
+        public static async Task<bool> WriteChunk(string filepath, byte[] data, long byteOffset)
         {
             Logger.Assert(File.Exists(filepath), Messages.InvalidArgument(nameof(filepath), Messages.FileNotFound(filepath)));
             Logger.Assert(data != null, Messages.InvalidArgument(nameof(data), Messages.NullReference(nameof(data))));

@@ -57,11 +57,11 @@ namespace AutoUpdater
                 {
                     OnLaunchingGame?.Invoke();
                     await LaunchGame();
-                }
 
-                if (QuitOnLaunchGame)
-                {
-                    Application.Quit();
+                    if (QuitOnLaunchGame)
+                    {
+                        Application.Quit();
+                    }
                 }
                 
                 return;

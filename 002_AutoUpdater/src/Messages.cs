@@ -203,7 +203,7 @@ namespace AutoUpdater
         /// <summary>
         /// Creates an error message about the encountered index out of range errors.
         /// </summary>
-        public static string IndexOutOfRange(string variableName, int value)
+        public static string IndexOutOfRange(string variableName, long value)
         {
             return "Index for " + variableName + " is out of range: " + value;
         }

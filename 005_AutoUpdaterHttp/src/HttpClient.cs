@@ -41,7 +41,7 @@ namespace AutoUpdater.Http
                     byte[] data = request.downloadHandler.data;
                     length = long.Parse(request.GetResponseHeader("File-Length"));
 
-                    if (!await ChunkyFile.WriteChunk(downloadLocation, data, int.Parse(request.GetResponseHeader("Chunk-Offset"))))
+                    if (!await ChunkyFile.WriteChunk(downloadLocation, data, long.Parse(request.GetResponseHeader("Chunk-Offset"))))
                         return false;
 
                     written += data.Length;

@@ -79,7 +79,7 @@ namespace AutoUpdater.Http
                 }
                 else if (context.Request.Url.AbsolutePath == "/download")
                 {
-                    (byte[] data, int offset) = await ChunkyFile.ReadChunk(archive, int.Parse(query["chunk"]), int.Parse(query["size"]));
+                    (byte[] data, long offset) = await ChunkyFile.ReadChunk(archive, int.Parse(query["chunk"]), int.Parse(query["size"]));
 
                     if (data == null)
                     {
