@@ -13,43 +13,42 @@ namespace AutoUpdater
         
         public static float ToUnit(this int value, Unit unit)
         {
-            int floatUnit = (int) unit;
+            int unitNumber = (int) unit;
 
-            if (floatUnit == 0)
+            if (unitNumber == 0)
                 return value;
 
-            return value / System.MathF.Pow(1024, floatUnit - 1);
+            return value / System.MathF.Pow(1024, unitNumber - 1);
         }
         
         public static float ToUnit(this uint value, Unit unit)
         {
-            int uintUnit = (int) unit;
+            int unitNumber = (int) unit;
             
-            if (uintUnit == 0)
+            if (unitNumber == 0)
                 return value;
             
-            var temp = (uint) uintUnit;
-            return value / System.MathF.Pow(1024, temp - 1);
+            return value / System.MathF.Pow(1024, unitNumber - 1);
         }
 
         public static float ToUnit(this float value, Unit unit)
         {
-            int floatUnit = (int) unit;
+            int unitNumber = (int) unit;
 
-            if (floatUnit == 0)
+            if (unitNumber == 0)
                 return value;
             
-            return value / System.MathF.Pow(1024, floatUnit - 1);
+            return value / System.MathF.Pow(1024, unitNumber - 1);
         }
         
         public static float ToUnit(this long value, Unit unit)
         {
-            int longUnit = (int) unit;
+            int unitNumber = (int) unit;
 
-            if (longUnit == 0)
+            if (unitNumber == 0)
                 return value;
 
-            return value / System.MathF.Pow(1024, longUnit - 1);
+            return value / System.MathF.Pow(1024, unitNumber - 1);
         }
     }
 }
