@@ -98,7 +98,7 @@ namespace AutoUpdater.Http
             }
             catch (Exception e)
             {
-                Logger.Error(Messages.HttpRequestError(context.Request.RawUrl, "400", e.Message));
+                Logger.Error(Messages.HttpRequestError(context.Request.RawUrl, ((int) HttpStatusCode.BadRequest).ToString(), e.Message));
                 response.StatusCode = (int) HttpStatusCode.BadRequest;
                 body = Encoding.UTF8.GetBytes(e.Message);
             }
